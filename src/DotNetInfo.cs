@@ -174,7 +174,7 @@ internal partial class DotNetInfo : IDisposable
             // Reading Handle creates the native window if it does not exist yet, so the
             // reparenting call always receives a live handle.
             IntPtr formHandle = form_.Handle;
-            Module1.SetParent((int)formHandle.ToInt64(), parent);
+            Module1.SetParent((HWND__*)formHandle.ToInt64(), parent);
         }
         // Cleared only after every step of construction has succeeded.
         exceptionMsg_ = "";
@@ -510,7 +510,7 @@ internal partial class DotNetInfo : IDisposable
         method = null;
         result = null;
         convertArgs(methodName, arguments, ref paramTypes, ref paramTypesObj);
-        method = type_.GetMethod(methodName, bindingAttr_, paramTypes);
+        method = type_.GetMethod(methodName, bindingAttr_, null, paramTypes, null);
         if (method == null)
         {
             throw new System.Exception("Could not find method: " + methodName);
@@ -544,6 +544,34 @@ internal partial class DotNetInfo : IDisposable
         {
             bindingAttr_ |= BindingFlags.IgnoreCase;
         }
+    }
+    /// <summary>
+    /// Places the hosting form at the rectangle. With initial nonzero the control takes the form's
+    /// whole area from its top left, and otherwise it keeps its offsets from the form's edges.
+    /// Without a window nothing happens.
+    /// </summary>
+    public void SetCoordinates(tagRECT windowRect, int initial)
+    {
+        Form form = form_;
+        if (form == null)
+        {
+            return;
+        }
+        Control control = (Control)instance_;
+        int width = windowRect.right - windowRect.left;
+        int height = windowRect.bottom - windowRect.top;
+        if (initial != 0)
+        {
+            control.SetBounds(0, 0, width, height);
+        }
+        else
+        {
+            // The form's old size is still in place here, so the right and bottom offsets are kept
+            // by growing the control as much as the form grows.
+            control.SetBounds(control.Left, control.Top, control.Width + width - form.Width, control.Height + height - form.Height);
+        }
+        form.SetBounds(windowRect.left, windowRect.top, width, height);
+        GC.KeepAlive(this);
     }
     /// <summary>
     /// Uses the same lookup order as GetProperty: field first, then property. The raw value is
@@ -586,6 +614,36 @@ internal partial class DotNetInfo : IDisposable
                 throw new System.Exception("Could not set property: " + propNameString);
             }
         }
+        GC.KeepAlive(this);
+    }
+    /// <summary>
+    /// The counterpart of UnsubscribeFromEvent: the same lookup and message, then the first free
+    /// slot gets the event's name as reflection reports it and EventHandler of that slot is added.
+    /// </summary>
+    public unsafe void SubscribeToEvent(sbyte* eventName)
+    {
+        int idx = 0;
+        string str = new string(eventName);
+        EventInfo bEvent = this.type_.GetEvent(str);
+        if (bEvent == (EventInfo)null)
+        {
+            throw new System.Exception("Could not find event: " + str);
+        }
+
+        for (; idx < this.SubscribedEventNames.Length; ++idx)
+        {
+            if (this.SubscribedEventNames[idx] == null)
+            {
+                break;
+            }
+        }
+
+        // With all 500 slots taken, "EventHandler500" does not exist and CreateDelegate throws.
+        MethodInfo method = this.GetType().GetMethod("EventHandler" + idx.ToString());
+        Delegate handler = Delegate.CreateDelegate(bEvent.EventHandlerType, method);
+        bEvent.AddEventHandler((object)this.instance_, handler);
+        // Taken only once the handler is in place, so a failed subscription keeps the slot free.
+        this.SubscribedEventNames[idx] = bEvent.Name;
         GC.KeepAlive(this);
     }
     public unsafe void UnsubscribeFromEvent(sbyte* eventName)
@@ -3142,6 +3200,145 @@ internal partial class DotNetInfo : IDisposable
         internalEventHandler(499, sender, e);
     }
     /// <summary>
+    /// Adds each .dll in dir by the name LoadWithPartialName takes, without ".dll", and each name
+    /// only once. A folder that does not exist adds nothing.
+    /// </summary>
+    private static void addAssembliesFromDir(ArrayList dllSet, string dir)
+    {
+        if (!System.IO.Directory.Exists(dir))
+        {
+            return;
+        }
+        foreach (string file in System.IO.Directory.GetFiles(dir, "*.dll"))
+        {
+            string assemblyName = System.IO.Path.GetFileNameWithoutExtension(file);
+            if (!dllSet.Contains(assemblyName))
+            {
+                dllSet.Add(assemblyName);
+            }
+        }
+    }
+    /// <summary>
+    /// No arguments give empty arrays. Otherwise the first candidate, a public constructor when
+    /// methodName is null or else a method of that name under the current case rule, whose
+    /// parameters each take the argument at their place gives the types and the converted values.
+    /// </summary>
+    private unsafe void convertArgs(string methodName, tag_dotNetArgs* arguments, ref Type[] argTypes, ref object[] args)
+    {
+        int numArgs = (arguments == null) ? 0 : (*arguments).numArgs;
+        if (numArgs == 0)
+        {
+            argTypes = new Type[0];
+            args = new object[0];
+            return;
+        }
+        MethodBase[] candidates = (methodName == null) ? (MethodBase[])type_.GetConstructors() : type_.GetMethods(bindingAttr_);
+        foreach (MethodBase candidate in candidates)
+        {
+            ParameterInfo[] parameters = candidate.GetParameters();
+            if (parameters.Length != numArgs || (methodName != null && string.Compare(candidate.Name, methodName, (bindingAttr_ & BindingFlags.IgnoreCase) != 0) != 0))
+            {
+                continue;
+            }
+            Type[] candidateTypes = new Type[numArgs];
+            object[] candidateArgs = new object[numArgs];
+            try
+            {
+                for (int i = 0; i < numArgs; ++i)
+                {
+                    candidateTypes[i] = parameters[i].ParameterType;
+                    candidateArgs[i] = convertInput(candidateTypes[i], (*arguments).argTypes[i], (*arguments).argValues[i], (*arguments).argSizes[i]);
+                }
+            }
+            catch (System.Exception)
+            {
+                // An argument that this candidate's parameter does not take moves on to the next.
+                continue;
+            }
+            argTypes = candidateTypes;
+            args = candidateArgs;
+            GC.KeepAlive(this);
+            return;
+        }
+        if (methodName == null)
+        {
+            throw new System.Exception("Could not construct object: " + type_.FullName);
+        }
+        throw new System.Exception("Could not find method: " + methodName);
+    }
+    /// <summary>
+    /// Turns one host value into type. A number is its invariant text and must fit exactly, bool
+    /// from 0 or 1. A string fills the string-like types of isStringType, one character for a
+    /// char, byte or sbyte. An object is the id of a wrapper whose instance type accepts. Anything
+    /// else throws.
+    /// </summary>
+    private unsafe static object convertInput(Type type, tag_dotNetType valueType, sbyte* value, uint valueSize)
+    {
+        string text = new string(value, 0, (int)valueSize);
+        if (valueType == tag_dotNetType.pvxDotNetNum)
+        {
+            double number = double.Parse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture);
+            TypeCode typeCode = Type.GetTypeCode(type);
+            if (typeCode == TypeCode.Boolean && (number == 0 || number == 1))
+            {
+                return number == 1;
+            }
+            // byte and sbyte are string-like here, so the numeric types start at Int16.
+            if (typeCode >= TypeCode.Int16 && typeCode <= TypeCode.Decimal)
+            {
+                object converted = Convert.ChangeType(number, type, System.Globalization.CultureInfo.InvariantCulture);
+                // A fraction rounded away or a value that the type cannot hold reads back as
+                // another number.
+                if (Convert.ToDouble(converted, System.Globalization.CultureInfo.InvariantCulture) == number)
+                {
+                    return converted;
+                }
+            }
+        }
+        else if (valueType == tag_dotNetType.pvxDotNetString && isStringType(type))
+        {
+            if (type == typeof(string))
+            {
+                return text;
+            }
+            Type elementType = type.IsArray ? type.GetElementType() : type;
+            Array chars = Array.CreateInstance(elementType, text.Length);
+            for (int i = 0; i < text.Length; ++i)
+            {
+                // A byte or sbyte takes the character's code, which must fit in 8 bits.
+                if (elementType == typeof(char))
+                {
+                    chars.SetValue(text[i], i);
+                }
+                else if (elementType == typeof(byte))
+                {
+                    chars.SetValue(checked((byte)text[i]), i);
+                }
+                else
+                {
+                    chars.SetValue(unchecked((sbyte)checked((byte)text[i])), i);
+                }
+            }
+            if (type.IsArray)
+            {
+                return chars;
+            }
+            if (text.Length == 1)
+            {
+                return chars.GetValue(0);
+            }
+        }
+        else if (valueType == tag_dotNetType.pvxDotNetObject)
+        {
+            object instance = ObjList.GetObj(ulong.Parse(text, System.Globalization.CultureInfo.InvariantCulture)).GetInstance();
+            if (type.IsInstanceOfType(instance))
+            {
+                return instance;
+            }
+        }
+        throw new System.Exception("Could not convert input to " + type.FullName + ": " + text);
+    }
+    /// <summary>
     /// Removes every "NotPvx_" in the name in any letter case, so "NotPvx_Name" and "notpvx_Name"
     /// both become "Name". A name without the marker passes through unchanged.
     /// </summary>
@@ -3153,7 +3350,33 @@ internal partial class DotNetInfo : IDisposable
         string whitespace = "NotPvx_";
         nowhitespace = "";
 
-        return memberNameString.Replace(whitespace, nowhitespace, true, new System.Globalization.CultureInfo("en-US"));
+        return System.Text.RegularExpressions.Regex.Replace(memberNameString, whitespace, nowhitespace, System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.CultureInvariant);
+    }
+    /// <summary>
+    /// Slot index of the object whose instance raised the event names the event. The host's
+    /// callback gets that object's id, the event's name and a handle for e.
+    /// </summary>
+    private static void internalEventHandler(int index, object sender, EventArgs e)
+    {
+        Module1.DotNetEventCallback callback = Module1.eventCallback;
+        DotNetInfo info = null;
+        if (callback == null)
+        {
+            return;
+        }
+        foreach (DotNetInfo candidate in ObjList.list)
+        {
+            if (candidate.instance_ == sender && candidate.SubscribedEventNames[index] != null)
+            {
+                info = candidate;
+                break;
+            }
+        }
+        if (info == null)
+        {
+            return;
+        }
+        callback(info.Id(), info.SubscribedEventNames[index], wrapObject(e));
     }
     /// <summary>
     /// bool is counted as a number here.
@@ -3188,6 +3411,69 @@ internal partial class DotNetInfo : IDisposable
             }
         }
         return false;
+    }
+    /// <summary>
+    /// Hands value to the host as text: a number in invariant culture with bool as 1 or 0, a
+    /// string-like value as its characters, null as empty text, and any other object as the id of
+    /// a new wrapper in ObjList. A null buf only writes the size the host must supply, text and
+    /// terminating NUL, into *buf_size, and then GetNextId predicts the wrapper's id.
+    /// </summary>
+    internal unsafe static void outputObject(object value, sbyte* buf, uint* buf_size)
+    {
+        string text;
+        if (value == null)
+        {
+            text = "";
+        }
+        else if (value is bool)
+        {
+            text = ((bool)value) ? "1" : "0";
+        }
+        else if (isNumType(value.GetType()))
+        {
+            text = Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
+        }
+        else if (value is string)
+        {
+            text = (string)value;
+        }
+        else if (isStringType(value.GetType()))
+        {
+            // Arrays give one character for each element, and so does a single char, byte or sbyte.
+            System.Text.StringBuilder chars = new System.Text.StringBuilder();
+            foreach (object element in (value as IEnumerable) ?? new object[] { value })
+            {
+                chars.Append((element is char) ? (char)element : (char)(Convert.ToInt32(element) & 0xFF));
+            }
+            text = chars.ToString();
+        }
+        else if (buf == null)
+        {
+            text = GetNextId().ToString();
+        }
+        else
+        {
+            text = wrapObject(value).ToString();
+        }
+        fixed (char* wideText = text)
+        {
+            // CP_ACP, the code page that new string(sbyte*) reads the host's bytes back with.
+            if (buf == null)
+            {
+                *buf_size = (uint)Module1.WideCharToMultiByte(0u, 0u, wideText, text.Length, null, 0, null, null) + 1u;
+            }
+            else if (*buf_size > 0u)
+            {
+                // Text too long for the buffer is cut to the characters whose bytes fit before the
+                // NUL. Each character takes at least one byte.
+                int length = Math.Min(text.Length, (int)*buf_size - 1);
+                while (Module1.WideCharToMultiByte(0u, 0u, wideText, length, null, 0, null, null) > (int)*buf_size - 1)
+                {
+                    --length;
+                }
+                buf[Module1.WideCharToMultiByte(0u, 0u, wideText, length, buf, (int)*buf_size - 1, null, null)] = 0;
+            }
+        }
     }
     /// <summary>
     /// Returns null when no property matches, and callers turn that into "Could not find property".
@@ -3289,7 +3575,16 @@ internal partial class DotNetInfo : IDisposable
         }
 
         // also iterate through forwarded types:
-        Type[] forwardedTypes = assembly_.GetForwardedTypes();
+        Type[] forwardedTypes;
+        try
+        {
+            forwardedTypes = assembly_.GetForwardedTypes();
+        }
+        catch (PlatformNotSupportedException)
+        {
+            // A runtime that cannot list forwarded types leaves the assembly's own types alone.
+            forwardedTypes = new Type[0];
+        }
 
         // Forwarded types are listed too, so an assembly that only forwards its types still offers
         // choices.
@@ -3350,6 +3645,16 @@ internal partial class DotNetInfo : IDisposable
             }
         }
         return returnType;
+    }
+
+    /// <summary>
+    /// Wraps an object for the host and returns the id it is known by from then on.
+    /// </summary>
+    private static ulong wrapObject(object value)
+    {
+        DotNetInfo info = new DotNetInfo(value.GetType().Assembly, value.GetType(), value);
+        ObjList.list.Add(info);
+        return info.Id();
     }
 
     /// <summary>

@@ -4,10 +4,26 @@ using System.Runtime.InteropServices;
 using System.Security;
 
 /// <summary>
-/// Declared empty and used only through pointers, so its fields are never read here.
+/// The kind of a value that crosses to or from the host: a number, a string, or an object that is
+/// handed on by its id.
 /// </summary>
-struct tag_dotNetType
+enum tag_dotNetType
 {
+    pvxDotNetNum,
+    pvxDotNetString,
+    pvxDotNetObject
+};
+
+/// <summary>
+/// The argument list that the host hands to a constructor or method. Argument i has the kind
+/// argTypes[i] and the argSizes[i] bytes at argValues[i], as SetProperty takes one value.
+/// </summary>
+unsafe struct tag_dotNetArgs
+{
+    public int numArgs;
+    public tag_dotNetType* argTypes;
+    public sbyte** argValues;
+    public uint* argSizes;
 };
 
 /// <summary>
@@ -39,6 +55,38 @@ internal class Module1
     [SuppressUnmanagedCodeSecurity]
     [DllImport("kernel32.dll", SetLastError = true)]
     internal static extern void Sleep(uint milliseconds);
+
+    /// <summary>
+    /// Creates the object with DotNetInfo's main constructor and returns its id. A failure returns
+    /// 0 and writes the constructor's message into errorBuf, within *errorBufSize.
+    /// </summary>
+    internal unsafe static ulong DotNetCreateObject(sbyte* dll, sbyte* name, tag_dotNetArgs* arguments, HWND__* parent, tagRECT windowRect, sbyte* errorBuf, uint* errorBufSize)
+    {
+        DotNetInfo info;
+
+        try
+        {
+            info = new DotNetInfo(dll, name, arguments, parent, windowRect);
+            ObjList.list.Add(info);
+        }
+        catch (Exception e)
+        {
+            try
+            {
+                if (errorBuf != null)
+                {
+                    DotNetInfo.outputObject(e.Message, errorBuf, errorBufSize);
+                }
+            }
+            catch (Exception)
+            {
+            }
+
+            return 0;
+        }
+
+        return info.Id();
+    }
 
     /// <summary>
     /// Any exception is swallowed, so a failure leaves the host with no signal.
@@ -92,10 +140,37 @@ internal class Module1
     }
 
     /// <summary>
+    /// Writes the hosting form's left, top, right and bottom into rect. An object without a window
+    /// has no form, and 0 is returned.
+    /// </summary>
+    internal unsafe static int DotNetGetCoordinates(ulong objId, tagRECT* rect)
+    {
+        DotNetInfo info;
+
+        try
+        {
+            info = ObjList.GetObj(objId);
+
+            if (info == null)
+            {
+                return 0;
+            }
+
+            info.GetCoordinates(rect);
+        }
+        catch (Exception)
+        {
+            return 0;
+        }
+
+        return 1;
+    }
+
+    /// <summary>
     /// Returns 1 when the text was written and 0 for an unknown id or any exception. No exception
     /// crosses into the native caller. The other getters below follow the same pattern.
     /// </summary>
-    internal unsafe static int DotNetGetDllName(ulong objId, sbyte* outputBuf, ulong* outputBufSize)
+    internal unsafe static int DotNetGetDllName(ulong objId, sbyte* outputBuf, uint* outputBufSize)
     {
         DotNetInfo info;
 
@@ -118,7 +193,7 @@ internal class Module1
         return 1;
     }
 
-    internal unsafe static int DotNetGetEventNames(ulong objId, sbyte* outputBuf, ulong* outputBufSize)
+    internal unsafe static int DotNetGetEventNames(ulong objId, sbyte* outputBuf, uint* outputBufSize)
     {
         DotNetInfo info;
 
@@ -141,7 +216,7 @@ internal class Module1
         return 1;
     }
 
-    internal unsafe static int DotNetGetExceptionMsg(ulong objId, sbyte* outputBuf, ulong* outputBufSize)
+    internal unsafe static int DotNetGetExceptionMsg(ulong objId, sbyte* outputBuf, uint* outputBufSize)
     {
         DotNetInfo info;
 
@@ -164,7 +239,7 @@ internal class Module1
         return 1;
     }
 
-    internal unsafe static int DotNetGetFormObj(ulong objId, sbyte* outputBuf, ulong* outputBufSize)
+    internal unsafe static int DotNetGetFormObj(ulong objId, sbyte* outputBuf, uint* outputBufSize)
     {
         DotNetInfo info;
 
@@ -187,7 +262,30 @@ internal class Module1
         return 1;
     }
 
-    internal unsafe static int DotNetGetMethodResult(ulong objId, uint resultId, tag_dotNetType* returnType, sbyte* outputBuf, ulong* outputBufSize)
+    internal unsafe static int DotNetGetMemberNames(ulong objId, sbyte* outputBuf, uint* outputBufSize)
+    {
+        DotNetInfo info;
+
+        try
+        {
+            info = ObjList.GetObj(objId);
+
+            if (info == null)
+            {
+                return 0;
+            }
+
+            info.GetMemberNames(outputBuf, outputBufSize);
+        }
+        catch (Exception)
+        {
+            return 0;
+        }
+
+        return 1;
+    }
+
+    internal unsafe static int DotNetGetMethodResult(ulong objId, uint resultId, tag_dotNetType* returnType, sbyte* outputBuf, uint* outputBufSize)
     {
         DotNetInfo info;
 
@@ -210,7 +308,7 @@ internal class Module1
         return 1;
     }
 
-    internal unsafe static int DotNetGetObjName(ulong objId, sbyte* outputBuf, ulong* outputBufSize)
+    internal unsafe static int DotNetGetObjName(ulong objId, sbyte* outputBuf, uint* outputBufSize)
     {
         DotNetInfo info;
 
@@ -224,6 +322,32 @@ internal class Module1
             }
 
             info.GetObjName(outputBuf, outputBufSize);
+        }
+        catch (Exception)
+        {
+            return 0;
+        }
+
+        return 1;
+    }
+
+    /// <summary>
+    /// valueType, when not null, receives the kind of the value that is written.
+    /// </summary>
+    internal unsafe static int DotNetGetProperty(ulong objId, sbyte* propName, tag_dotNetType* valueType, sbyte* outputBuf, uint* outputBufSize)
+    {
+        DotNetInfo info;
+
+        try
+        {
+            info = ObjList.GetObj(objId);
+
+            if (info == null)
+            {
+                return 0;
+            }
+
+            info.GetProperty(propName, valueType, outputBuf, outputBufSize);
         }
         catch (Exception)
         {
@@ -278,6 +402,31 @@ internal class Module1
         }
     }
 
+    /// <summary>
+    /// Returns the id under which DotNetGetMethodResult reads the method's result. Result ids
+    /// start at 1, so 0 means failure.
+    /// </summary>
+    internal unsafe static uint DotNetInvokeMethod(ulong objId, sbyte* methName, tag_dotNetArgs* arguments)
+    {
+        DotNetInfo info;
+
+        try
+        {
+            info = ObjList.GetObj(objId);
+
+            if (info == null)
+            {
+                return 0;
+            }
+
+            return info.InvokeMethod(methName, arguments);
+        }
+        catch (Exception)
+        {
+            return 0;
+        }
+    }
+
     internal static void DotNetSetCaseSensitive(ulong objId, int caseSensitive)
     {
         DotNetInfo info;
@@ -320,6 +469,91 @@ internal class Module1
         }
 
         return;
+    }
+
+    /// <summary>
+    /// The host's function for subscribed events: the id of the object that raised the event, the
+    /// event's name and the id of the event's args.
+    /// </summary>
+    internal delegate void DotNetEventCallback(ulong objId, [MarshalAs(UnmanagedType.LPStr)] string eventName, ulong eventArgsId);
+
+    internal static DotNetEventCallback eventCallback;
+
+    /// <summary>
+    /// Replaces the callback that every subscribed event calls. Null stops the calls.
+    /// </summary>
+    internal static void DotNetSetEventCallback(DotNetEventCallback callback)
+    {
+        eventCallback = callback;
+    }
+
+    internal unsafe static int DotNetSetProperty(ulong objId, sbyte* propName, tag_dotNetType valueType, sbyte* value, uint valueSize)
+    {
+        DotNetInfo info;
+
+        try
+        {
+            info = ObjList.GetObj(objId);
+
+            if (info == null)
+            {
+                return 0;
+            }
+
+            info.SetProperty(propName, valueType, value, valueSize);
+        }
+        catch (Exception)
+        {
+            return 0;
+        }
+
+        return 1;
+    }
+
+    internal unsafe static int DotNetSubscribeToEvent(ulong objId, sbyte* eventName)
+    {
+        DotNetInfo info;
+
+        try
+        {
+            info = ObjList.GetObj(objId);
+
+            if (info == null)
+            {
+                return 0;
+            }
+
+            info.SubscribeToEvent(eventName);
+        }
+        catch (Exception)
+        {
+            return 0;
+        }
+
+        return 1;
+    }
+
+    internal unsafe static int DotNetUnsubscribeFromEvent(ulong objId, sbyte* eventName)
+    {
+        DotNetInfo info;
+
+        try
+        {
+            info = ObjList.GetObj(objId);
+
+            if (info == null)
+            {
+                return 0;
+            }
+
+            info.UnsubscribeFromEvent(eventName);
+        }
+        catch (Exception)
+        {
+            return 0;
+        }
+
+        return 1;
     }
 }
 
