@@ -87,11 +87,11 @@ internal static unsafe class Host
         return id;
     }
 
-    /// <summary>Asks for the size, then reads with a buffer of that size; null when a call fails.</summary>
+    /// <summary>Asks for the size, then reads with a buffer of that size; null when a call fails or writes nothing.</summary>
     public static string Read(Output output)
     {
         uint size = 0;
-        if (output(null, &size) == 0)
+        if (output(null, &size) == 0 || size == 0)
         {
             return null;
         }

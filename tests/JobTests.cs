@@ -206,17 +206,16 @@ public unsafe class JobTests
         List<string> received = new List<string>();
         Module1.DotNetSetEventCallback((objId, name, argsId) => received.Add(objId + " " + name + " " + argsId));
         ulong id = Host.Create("System.Windows.Forms", "System.Windows.Forms.Button");
-        Button button = (Button)ObjList.GetObj(id).GetInstance();
 
         Assert.Equal(1, Module1.DotNetSubscribeToEvent(id, Host.Text("Click")));
-        button.PerformClick();
+        Assert.NotEqual(0u, Module1.DotNetInvokeMethod(id, Host.Text("PerformClick"), null));
         Assert.Single(received);
         string[] parts = received[0].Split(' ');
         Assert.Equal(id.ToString() + " Click", parts[0] + " " + parts[1]);
         Assert.Equal("System.EventArgs", Host.Read((b, s) => Module1.DotNetGetObjName(ulong.Parse(parts[2]), b, s)));
 
         Assert.Equal(1, Module1.DotNetUnsubscribeFromEvent(id, Host.Text("Click")));
-        button.PerformClick();
+        Module1.DotNetInvokeMethod(id, Host.Text("PerformClick"), null);
         Assert.Single(received);
         Assert.Equal(0, Module1.DotNetSubscribeToEvent(id, Host.Text("NoSuchEvent")));
         Module1.DotNetSetEventCallback(null);
