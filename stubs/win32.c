@@ -1,28 +1,36 @@
 /* Stand-in for the two Windows API calls that Module1 makes, for Linux, where user32.dll and
  * kernel32.dll do not exist. Mono finds it through DotNetBridge.dll.config.
- * SetParent stands in for the host's window system: it only records each child's parent.
+ * SetParent hands on to the X server (libX11): it makes the child's window a child of the parent's.
  * WideCharToMultiByte converts for real, from UTF-16 to UTF-8, the code page of Linux. */
 #include <stdint.h>
 #include <stddef.h>
+#include <X11/Xlib.h>
 
-#define MAX_WINDOWS 256
+static Display *display;
 
-static void *children[MAX_WINDOWS];
-static void *parents[MAX_WINDOWS];
-
-/* Returns the child's previous parent, NULL the first time. */
+/* Under Mono the handle names a client window inside a frame window of Mono's with the same
+ * bounds: the frame moves, at the position it has now. Returns the frame's previous parent, NULL
+ * when the display cannot be opened or a look-up fails. */
 void *SetParent(void *child, void *parent)
 {
-    int i;
-    void *previous;
-    for (i = 0; i < MAX_WINDOWS && children[i] != NULL && children[i] != child; i++)
-        ;
-    if (i == MAX_WINDOWS)
+    Window root, frame, previous, *children;
+    unsigned int count;
+    XWindowAttributes attributes;
+    if (display == NULL && (display = XOpenDisplay(NULL)) == NULL)
         return NULL;
-    previous = parents[i];
-    children[i] = child;
-    parents[i] = parent;
-    return previous;
+    if (!XQueryTree(display, (Window)child, &root, &frame, &children, &count))
+        return NULL;
+    if (children != NULL)
+        XFree(children);
+    if (!XQueryTree(display, frame, &root, &previous, &children, &count))
+        return NULL;
+    if (children != NULL)
+        XFree(children);
+    if (!XGetWindowAttributes(display, frame, &attributes))
+        return NULL;
+    XReparentWindow(display, frame, (Window)parent, attributes.x, attributes.y);
+    XFlush(display);
+    return (void *)previous;
 }
 
 /* Count -1 converts up to and including the terminating NUL. An output size of 0 only counts;
