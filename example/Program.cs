@@ -5,8 +5,9 @@ using System.Windows.Forms;
 
 /// <summary>
 /// Does the native host's part through Module1's entry points: creates the object named by the
-/// first two arguments, in a window of its own when the third is @left,top,right,bottom, and runs
-/// each further argument as one operation on it (see README.md).
+/// first two arguments, with the constructor's arguments as Type(a,b), in a window of its own when
+/// the third is @left,top,right,bottom, and runs each further argument as one operation on it, or
+/// on object N as #N.operation (see README.md).
 /// </summary>
 internal static unsafe class Program
 {
@@ -34,18 +35,34 @@ internal static unsafe class Program
         sbyte* error = stackalloc sbyte[4096];
         uint errorSize = 4096;
         error[0] = 0;
-        ulong id = Module1.DotNetCreateObject(Text(args[0]), Text(args[1]), null, window == null ? null : (HWND__*)window.Handle, rect, error, &errorSize);
+        string type;
+        tag_dotNetArgs* arguments;
+        Parens(args[1], out type, out arguments);
+        ulong id = Module1.DotNetCreateObject(Text(args[0]), Text(type), arguments, window == null ? null : (HWND__*)window.Handle, rect, error, &errorSize);
         if (id == 0)
         {
             Console.WriteLine("create failed: " + String(error));
             return 1;
         }
-        Console.WriteLine("created #" + id + " " + Read((b, s) => Module1.DotNetGetObjName(id, b, s)));
+        string embedded = "no window";
+        if (Module1.DotNetHasWindow(id) == 1)
+        {
+            embedded = "window 0x" + ((long)Module1.DotNetGetWindow(id)).ToString("x") + ", form #" + Read((b, s) => Module1.DotNetGetFormObj(id, b, s));
+        }
+        Console.WriteLine("created #" + id + " " + Read((b, s) => Module1.DotNetGetObjName(id, b, s)) + " (" + Read((b, s) => Module1.DotNetGetDllName(id, b, s)) + "), " + embedded);
 
         for (int i = first; i < args.Length; i++)
         {
-            string result = Run(id, args[i]);
-            Console.WriteLine(args[i] + ": " + (result ?? "failed: " + Read((b, s) => Module1.DotNetGetExceptionMsg(id, b, s))));
+            ulong target = id;
+            string operation = args[i];
+            int dot = operation.IndexOf('.');
+            if (operation.StartsWith("#") && dot > 1)
+            {
+                target = ulong.Parse(operation.Substring(1, dot - 1));
+                operation = operation.Substring(dot + 1);
+            }
+            string result = Run(target, operation);
+            Console.WriteLine(args[i] + ": " + (result ?? "failed: " + Read((b, s) => Module1.DotNetGetExceptionMsg(target, b, s))));
         }
         Module1.DotNetDeleteObject(id);
         if (window != null)
@@ -71,17 +88,22 @@ internal static unsafe class Program
         {
             return Module1.DotNetUnsubscribeFromEvent(id, Text(operation.Substring(1))) == 1 ? "unsubscribed" : null;
         }
+        if (operation.StartsWith("^"))
+        {
+            Module1.DotNetSetCaseSensitive(id, int.Parse(operation.Substring(1)));
+            return "case-sensitive " + Module1.DotNetGetCaseSensitive(id);
+        }
         if (operation.StartsWith("@"))
         {
             tagRECT rect;
             Module1.DotNetSetCoordinates(id, Rect(operation));
             return Module1.DotNetGetCoordinates(id, &rect) == 1 ? rect.left + "," + rect.top + "," + rect.right + "," + rect.bottom : null;
         }
-        int open = operation.IndexOf('(');
-        if (open > 0 && operation.EndsWith(")"))
+        string method;
+        tag_dotNetArgs* arguments;
+        if (Parens(operation, out method, out arguments))
         {
-            string inner = operation.Substring(open + 1, operation.Length - open - 2);
-            uint resultId = Module1.DotNetInvokeMethod(id, Text(operation.Substring(0, open)), inner.Length == 0 ? null : Args(inner.Split(',')));
+            uint resultId = Module1.DotNetInvokeMethod(id, Text(method), arguments);
             if (resultId == 0)
             {
                 return null;
@@ -97,6 +119,25 @@ internal static unsafe class Program
         }
         string read = Read((b, s) => Module1.DotNetGetProperty(id, Text(operation), kind, b, s));
         return read == null ? null : Show(*kind, read);
+    }
+
+    /// <summary>
+    /// Splits Name(a,b) into the name and its arguments (null for none); without parentheses, false
+    /// and the whole text as the name.
+    /// </summary>
+    static bool Parens(string text, out string name, out tag_dotNetArgs* arguments)
+    {
+        int open = text.IndexOf('(');
+        name = text;
+        arguments = null;
+        if (open <= 0 || !text.EndsWith(")"))
+        {
+            return false;
+        }
+        string inner = text.Substring(open + 1, text.Length - open - 2);
+        name = text.Substring(0, open);
+        arguments = inner.Length == 0 ? null : Args(inner.Split(','));
+        return true;
     }
 
     static string Show(tag_dotNetType kind, string text)
