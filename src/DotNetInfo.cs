@@ -82,14 +82,7 @@ internal partial class DotNetInfo : IDisposable
             // ".dll" is cut off. For example, "System.Xml.dll" becomes "System.Xml".
             if (dllString.EndsWith(".dll", StringComparison.CurrentCultureIgnoreCase))
             {
-                unsafe
-                {
-                    sbyte* pEnd = dll;
-                    while (*pEnd != 0)
-                        ++pEnd;
-                    int dllStringPtrLength = (int)(pEnd - dll);
-                    dllString = dllString.Remove(dllStringPtrLength - 4);
-                }
+                dllString = dllString.Remove(dllString.Length - 4);
             }
             assembly_ = Assembly.LoadWithPartialName(dllString);
         }
@@ -359,8 +352,9 @@ internal partial class DotNetInfo : IDisposable
                 methodEntry = methodInfo.Name + methodSuffix + "(),";
                 // Accessor methods such as get_X or add_X have special names and are skipped.
                 // Overloads with the same name and string-ness appear once, because their entry
-                // text is already in the list.
-                if (!methodInfo.IsSpecialName && !memberList.Contains(methodEntry))
+                // text is already in the list. The leading comma keeps Invoke() from matching the
+                // end of BeginInvoke().
+                if (!methodInfo.IsSpecialName && !("," + memberList).Contains("," + methodEntry))
                 {
                     memberList += methodEntry;
                 }
@@ -452,10 +446,11 @@ internal partial class DotNetInfo : IDisposable
             }
         }
         // The kind comes from the value's runtime type, not the declared one. For example, an
-        // object-typed property holding an int reports a number.
+        // object-typed property holding an int reports a number. A null value, which is handed on
+        // as empty text, reports a string.
         if (valueType != null)
         {
-            *valueType = typeNameToEnumType(value.GetType());
+            *valueType = typeNameToEnumType(value == null ? typeof(string) : value.GetType());
         }
         outputObject(value, buf, buf_size);
         GC.KeepAlive(this);

@@ -46,6 +46,8 @@ public unsafe class JobTests
 
         Assert.Equal(0ul, Host.Create("No.Such.Assembly", "X", out error));
         Assert.Equal("Could not find/load DLL: No.Such.Assembly", error);
+        Assert.Equal(0ul, Host.Create("N\u00f6.Such.dll", "X", out error));
+        Assert.Equal("Could not find/load DLL: N\u00f6.Such", error);
         Assert.Equal(0ul, Host.Create("mscorlib", "System.NoSuchType", out error));
         Assert.Equal("Could not find/load object: System.NoSuchType", error);
         Assert.Equal(0ul, Host.Create("System", "System.Uri", out error, "not a uri"));
@@ -89,6 +91,8 @@ public unsafe class JobTests
         Assert.Equal("0", Host.Get(id, "Enabled"));
         Assert.True(Host.Set(id, "notpvx_Text", "Press"));
         Assert.Equal("Press", Host.Get(id, "NotPvx_Text", out kind));
+        Assert.Equal(tag_dotNetType.pvxDotNetString, kind);
+        Assert.Equal("", Host.Get(id, "Tag", out kind));
         Assert.Equal(tag_dotNetType.pvxDotNetString, kind);
 
         string font = Host.Get(id, "Font", out kind);
