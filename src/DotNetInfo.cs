@@ -99,11 +99,10 @@ internal partial class DotNetInfo : IDisposable
             nameString = selectObjectDialog();
         }
         //Retrieve system type from the assembly
-        Type type = assembly_.GetType(nameString);
+        type_ = assembly_.GetType(nameString);
         // Assembly.GetType(string) needs the namespace-qualified name, matches case-sensitively,
         // and returns null instead of throwing when the type is absent.
-        type_ = type;
-        if (type == null)
+        if (type_ == null)
         {
             throw new System.Exception("Could not find/load object: " + nameString);
         }
@@ -118,8 +117,6 @@ internal partial class DotNetInfo : IDisposable
         }
         else
         {
-            argTypes = null;
-            args = null;
             convertArgs(null, arguments, ref argTypes, ref args);
             try
             {
@@ -134,11 +131,7 @@ internal partial class DotNetInfo : IDisposable
                 // thrown message.
                 setExceptionMsg(e);
 
-                string exceptionMsgVar = exceptionMsg_;
-                string placehold;
-                placehold = "\n\n.NET Exception:\n";
-
-                throw new System.Exception("Could not construct object: " + nameString + placehold + exceptionMsgVar);
+                throw new System.Exception("Could not construct object: " + nameString + "\n\n.NET Exception:\n" + exceptionMsg_);
             }
         }
         // Embedding is tried only when a parent window is given and the type has a public Handle
@@ -162,8 +155,7 @@ internal partial class DotNetInfo : IDisposable
             SetCoordinates(windowRect, 1);
             form_.Visible = true;
 
-            object childControl = instance_;
-            form_.Controls.Add((Control)childControl);
+            form_.Controls.Add((Control)instance_);
             // Reading Handle creates the native window if it does not exist yet, so the
             // reparenting call always receives a live handle.
             IntPtr formHandle = form_.Handle;
@@ -182,19 +174,16 @@ internal partial class DotNetInfo : IDisposable
     /// </summary>
     private void finalExit()
     {
-        Form form;
-        object instance = instance_;
-        if ((instance != null) && (hasWindow_ != 0))
+        if ((instance_ != null) && (hasWindow_ != 0))
         {
-            IDisposable disposableInstance = instance as IDisposable;
+            IDisposable disposableInstance = instance_ as IDisposable;
             if (disposableInstance != null)
             {
                 disposableInstance.Dispose();
             }
-            form = form_;
-            if (form != null)
+            if (form_ != null)
             {
-                form.Dispose();
+                form_.Dispose();
             }
         }
         // As in the other methods, this keeps the wrapper reachable until the method has finished.
@@ -502,8 +491,6 @@ internal partial class DotNetInfo : IDisposable
         object[] paramTypesObj = null;
 
         methodName = convertMemberName(methName);
-        method = null;
-        result = null;
         convertArgs(methodName, arguments, ref paramTypes, ref paramTypesObj);
         method = type_.GetMethod(methodName, bindingAttr_, null, paramTypes, null);
         if (method == null)
@@ -577,13 +564,11 @@ internal partial class DotNetInfo : IDisposable
         string propNameString = convertMemberName(propName);
         PropertyInfo property;
         FieldInfo field = type_.GetField(propNameString, bindingAttr_);
-        object obj;
         if (field != null)
         {
             try
             {
-                var instance = instance_;
-                field.SetValue(instance, convertInput(field.FieldType, valueType, value, valueSize));
+                field.SetValue(instance_, convertInput(field.FieldType, valueType, value, valueSize));
             }
             catch (System.Exception ex)
             {
@@ -600,8 +585,7 @@ internal partial class DotNetInfo : IDisposable
             }
             try
             {
-                obj = this.instance_;
-                property.SetValue(obj, convertInput(property.PropertyType, valueType, value, valueSize));
+                property.SetValue(instance_, convertInput(property.PropertyType, valueType, value, valueSize));
             }
             catch (System.Exception e2)
             {
