@@ -235,9 +235,7 @@ internal partial class DotNetInfo : IDisposable
             do
             {
                 EventInfo eventInfo = events[eventIndex];
-                string separator;
-                separator = ",";
-                eventList = eventList + eventInfo.Name + separator;
+                eventList = eventList + eventInfo.Name + ",";
                 eventIndex = eventIndex + 1;
             }
             while (eventIndex < events.Length);
@@ -272,7 +270,6 @@ internal partial class DotNetInfo : IDisposable
         fieldIndex = 0;
         if (fieldIndex < fields.Length)
         {
-            string separator;
             do
             {
                 FieldInfo field = fields[fieldIndex];
@@ -285,20 +282,18 @@ internal partial class DotNetInfo : IDisposable
                 {
                     fieldSuffix = "";
                 }
-                separator = ",";
-                memberList = memberList + field.Name + fieldSuffix + separator;
+                memberList = memberList + field.Name + fieldSuffix + ",";
                 fieldIndex = fieldIndex + 1;
             }
             while (fieldIndex < fields.Length);
         }
 
-        string propSuffix, propSeparator;
+        string propSuffix;
         PropertyInfo[] properties = type_.GetProperties();
-        int num = 0;
-        int num2 = properties.Length;
-        while (num < num2)
+        int propertyIndex = 0;
+        while (propertyIndex < properties.Length)
         {
-            PropertyInfo property = properties[num];
+            PropertyInfo property = properties[propertyIndex];
 
             // Indexers are left out because they cannot be read without index arguments.
             ParameterInfo[] indexParams = property.GetIndexParameters();
@@ -315,11 +310,10 @@ internal partial class DotNetInfo : IDisposable
                 }
                 if (!property.IsSpecialName)
                 {
-                    propSeparator = ",";
-                    memberList = memberList + property.Name + propSuffix + propSeparator;
+                    memberList = memberList + property.Name + propSuffix + ",";
                 }
             }
-            num = num + 1;
+            propertyIndex = propertyIndex + 1;
         }
         MethodInfo[] methods = type_.GetMethods();
         int methodIndex = 0;
