@@ -595,64 +595,58 @@ internal partial class DotNetInfo : IDisposable
     /// </summary>
     public unsafe void SubscribeToEvent(sbyte* eventName)
     {
-        int idx = 0;
-        string str = new string(eventName);
-        EventInfo bEvent = this.type_.GetEvent(str);
-        if (bEvent == (EventInfo)null)
+        int slot = 0;
+        string eventNameString = new string(eventName);
+        EventInfo eventInfo = this.type_.GetEvent(eventNameString);
+        if (eventInfo == null)
         {
-            throw new System.Exception("Could not find event: " + str);
+            throw new System.Exception("Could not find event: " + eventNameString);
         }
 
-        for (; idx < this.SubscribedEventNames.Length; ++idx)
+        for (; slot < this.SubscribedEventNames.Length; ++slot)
         {
-            if (this.SubscribedEventNames[idx] == null)
+            if (this.SubscribedEventNames[slot] == null)
             {
                 break;
             }
         }
 
         // With all 500 slots taken, "EventHandler500" does not exist and CreateDelegate throws.
-        MethodInfo method = this.GetType().GetMethod("EventHandler" + idx.ToString());
-        Delegate handler = Delegate.CreateDelegate(bEvent.EventHandlerType, method);
-        bEvent.AddEventHandler((object)this.instance_, handler);
+        MethodInfo method = this.GetType().GetMethod("EventHandler" + slot.ToString());
+        Delegate handler = Delegate.CreateDelegate(eventInfo.EventHandlerType, method);
+        eventInfo.AddEventHandler(this.instance_, handler);
         // Taken only once the handler is in place, so a failed subscription keeps the slot free.
-        this.SubscribedEventNames[idx] = bEvent.Name;
+        this.SubscribedEventNames[slot] = eventInfo.Name;
         GC.KeepAlive(this);
     }
     public unsafe void UnsubscribeFromEvent(sbyte* eventName)
     {
-        int idx = 0;
-        string str = new string(eventName);
+        int slot = 0;
+        string eventNameString = new string(eventName);
         // GetEvent(string) does a case-sensitive public lookup whatever SetCaseSensitivity was
         // given. This name is also not passed through convertMemberName.
-        EventInfo bEvent = this.type_.GetEvent(str);
-        if (bEvent == (EventInfo)null)
+        EventInfo eventInfo = this.type_.GetEvent(eventNameString);
+        if (eventInfo == null)
         {
-            throw new System.Exception("Could not find event: " + str);
+            throw new System.Exception("Could not find event: " + eventNameString);
         }
 
         // Slots are matched on the event name as reflection reports it, not on the raw input.
         // Stored names must use that same spelling.
-        for (; idx < this.SubscribedEventNames.Length; ++idx)
+        for (; slot < this.SubscribedEventNames.Length; ++slot)
         {
-            if (this.SubscribedEventNames[idx] == bEvent.Name)
+            if (this.SubscribedEventNames[slot] == eventInfo.Name)
             {
                 break;
             }
         }
-        int index;
         // An event with no slot counts as not subscribed, and the method returns without touching
         // the instance. Otherwise the slot is freed before the handler is removed.
-        if (idx < this.SubscribedEventNames.Length)
+        if (slot < this.SubscribedEventNames.Length)
         {
-            this.SubscribedEventNames[idx] = (string)null;
-            index = idx;
+            this.SubscribedEventNames[slot] = null;
         }
         else
-        {
-            return;
-        }
-        if (index == -1)
         {
             return;
         }
@@ -661,9 +655,9 @@ internal partial class DotNetInfo : IDisposable
         // rebuilt from the index alone. A new delegate to the same static method compares equal to
         // the one that was added, and that equality is what lets RemoveEventHandler find and
         // remove it.
-        MethodInfo method = this.GetType().GetMethod("EventHandler" + index.ToString());
-        Delegate handler = Delegate.CreateDelegate(bEvent.EventHandlerType, method);
-        bEvent.RemoveEventHandler((object)this.instance_, handler);
+        MethodInfo method = this.GetType().GetMethod("EventHandler" + slot.ToString());
+        Delegate handler = Delegate.CreateDelegate(eventInfo.EventHandlerType, method);
+        eventInfo.RemoveEventHandler(this.instance_, handler);
         GC.KeepAlive(this);
     }
 
