@@ -367,7 +367,7 @@ internal partial class DotNetInfo : IDisposable
         }
         if (returnType != null)
         {
-            *(returnType) = typeNameToEnumType(result.GetType());
+            *(returnType) = typeToEnumType(result.GetType());
         }
         outputObject(result, buf, buf_size);
         // The result is removed only when a buffer was supplied. A call with a null buffer leaves
@@ -433,7 +433,7 @@ internal partial class DotNetInfo : IDisposable
         // as empty text, reports a string.
         if (valueType != null)
         {
-            *valueType = typeNameToEnumType(value == null ? typeof(string) : value.GetType());
+            *valueType = typeToEnumType(value == null ? typeof(string) : value.GetType());
         }
         outputObject(value, buf, buf_size);
         GC.KeepAlive(this);
@@ -482,10 +482,10 @@ internal partial class DotNetInfo : IDisposable
         MethodInfo method;
         object result = null;
         Type[] paramTypes = null;
-        object[] paramTypesObj = null;
+        object[] paramValues = null;
 
         methodName = convertMemberName(methName);
-        convertArgs(methodName, arguments, ref paramTypes, ref paramTypesObj);
+        convertArgs(methodName, arguments, ref paramTypes, ref paramValues);
         method = type_.GetMethod(methodName, bindingAttr_, null, paramTypes, null);
         if (method == null)
         {
@@ -493,7 +493,7 @@ internal partial class DotNetInfo : IDisposable
         }
         try
         {
-            result = method.Invoke(instance_, paramTypesObj);
+            result = method.Invoke(instance_, paramValues);
         }
         catch (System.Exception e)
         {
@@ -510,9 +510,9 @@ internal partial class DotNetInfo : IDisposable
     /// Nonzero makes field, property and method lookups case-sensitive, and zero makes them ignore
     /// case. Event lookup in UnsubscribeFromEvent is not affected.
     /// </summary>
-    public void SetCaseSensitivity(int caseSenitivity)
+    public void SetCaseSensitivity(int caseSensitivity)
     {
-        if (caseSenitivity != 0)
+        if (caseSensitivity != 0)
         {
             bindingAttr_ = ~BindingFlags.IgnoreCase & bindingAttr_;
         }
@@ -3312,12 +3312,10 @@ internal partial class DotNetInfo : IDisposable
     private unsafe static string convertMemberName(sbyte* memberName)
     {
         string memberNameString = new string(memberName);
-        string nowhitespace;
 
-        string whitespace = "NotPvx_";
-        nowhitespace = "";
+        string marker = "NotPvx_";
 
-        return System.Text.RegularExpressions.Regex.Replace(memberNameString, whitespace, nowhitespace, System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.CultureInvariant);
+        return System.Text.RegularExpressions.Regex.Replace(memberNameString, marker, "", System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.CultureInvariant);
     }
     /// <summary>
     /// Slot index of the object whose instance raised the event names the event. The host's
@@ -3593,7 +3591,7 @@ internal partial class DotNetInfo : IDisposable
     /// Maps a runtime type to a kind: number for the types in isNumType, string for the types in
     /// isStringType, and object for everything else, such as float, decimal and enums.
     /// </summary>
-    private static tag_dotNetType typeNameToEnumType(Type typeToConvert)
+    private static tag_dotNetType typeToEnumType(Type typeToConvert)
     {
         tag_dotNetType returnType;
         if (isNumType(typeToConvert))
