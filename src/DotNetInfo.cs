@@ -73,7 +73,7 @@ internal partial class DotNetInfo : IDisposable
             /* The LoadWithPartialName method is deprecated and is not supported.
              * If you specify a partial assembly name and run your application on the .NET 6.0 or newer runtime,
              * you will get a FileNotFoundException with error code 0x8007000B */
-            if (dllString == ("*"))
+            if (dllString == "*")
             {
                 //Bring up a dll selection form:
                 dllString = selectAssemblyDialog();
@@ -93,7 +93,7 @@ internal partial class DotNetInfo : IDisposable
             throw new System.Exception("Could not find/load DLL: " + dllString);
         }
 
-        if (nameString == ("*"))
+        if (nameString == "*")
         {
             //Bring up a class selection form:
             nameString = selectObjectDialog();
@@ -121,7 +121,7 @@ internal partial class DotNetInfo : IDisposable
             try
             {
                 // Activator picks the public constructor whose parameters fit the converted args.
-                // Null args select the parameterless one.
+                // Empty args select the parameterless one.
                 instance_ = Activator.CreateInstance(type_, args);
             }
             catch (System.Exception e)
